@@ -81,6 +81,8 @@ public class ConChara2 : MonoBehaviour
 
 	private GoogleMobileAds.Api.InterstitialAd interstitial;
 
+	public string adUnitId;
+
 	public ConChara2()
 	{
 		attackLag = 0.01f;
@@ -433,8 +435,15 @@ public class ConChara2 : MonoBehaviour
 
 	public virtual void init()
 	{
+		isOnlineFlg = PlayerPrefs.GetInt("onlineStage", 0) == 1;
+		if (isOnlineFlg)
+		{
+			thisMine = ((PhotonView)GetComponent(typeof(PhotonView))).isMine;
+		}
 		if (thisMine)
 		{
+			interstitial = new GoogleMobileAds.Api.InterstitialAd(adUnitId);
+			interstitial.LoadAd(new GoogleMobileAds.Api.AdRequest.Builder().Build());
 			// This far-off position keeps the fallback ray away from every button.
 			touchPos = new Vector3(9999f, 9999f, 9999f);
 			GUI_CharaCon = GameObject.Find("GUI_Con");

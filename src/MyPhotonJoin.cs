@@ -15,6 +15,16 @@ public class MyPhotonJoin : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		PhotonNetwork.ConnectUsingSettings("1.0");
+	}
+
+	void OnJoinedLobby(){
+		PhotonNetwork.JoinRandomRoom();
+	}
+
+	//部屋が見つからなければ作る
+	void OnPhotonRandomJoinFailed(){
+		PhotonNetwork.CreateRoom(null);
 	}
 	
 	// Update is called once per frame
@@ -27,6 +37,7 @@ public class MyPhotonJoin : MonoBehaviour {
 		// The count already includes this player, so join order picks the character and spawn
 		// point. A fifth player or later gets nothing.
 		int checkNumber = PhotonNetwork.room.playerCount;
+		Instantiate(Resources.Load("other/Camera Relative Controls",typeof(GameObject)));
 
 		//部屋にきたプレイヤーを数えて出現させるキャラクターを分ける
 		//リーダー
