@@ -9,11 +9,11 @@ using UnityEngine;
 public static class Program
 {
     static string level;
+    static int loads;
 
     public static void Main(string[] args)
     {
-        if (args.Length > 0 && args[0] == "dbg") { Dbg.Main2(); return; }
-        int stage = args.Length > 0 ? int.Parse(args[0]) : 1;
+        int stage = args.Length > 0 ? int.Parse(args[0]) : 2;
         Engine.Reset();
         Engine.Seed(7);
         World.Register();
@@ -30,8 +30,9 @@ public static class Program
         if (level == "edit")
         {
             Run(1);
+            int before = loads;
             Tap(16, 15);                                 // Bt_life: one upgrade
-            Until(() => level == "edit", 2);
+            Until(() => loads > before, 2);
             Run(1);
             Tap(16, 1);                                  // Bt_ok
             Until(() => level == "selectLv", 5);
@@ -50,7 +51,8 @@ public static class Program
 
     static void Watch()
     {
-        if (Application.loadedLevelName == level) return;
+        if (Engine.loads == loads) return;
+        loads = Engine.loads;
         level = Application.loadedLevelName;
         Console.WriteLine("level " + level);
     }
@@ -109,44 +111,59 @@ public static class Program
         for (int n = (int)(seconds / Time.deltaTime); n > 0; n--) yield return new Touch[0];
     }
 
+    static float Near(GameObject giant, GameObject player)
+    {
+        var d = giant.transform.position - player.transform.position;
+        d.y = 0;
+        return d.magnitude;
+    }
+
+    // The pad offset that walks the player toward the giant, turned into the camera's frame.
+    static Vector3 Toward(GameObject giant, GameObject player)
+    {
+        var d = giant.transform.position - player.transform.position;
+        var f = GameObject.Find("Camera").transform.forward;
+        float a = (float)Math.Atan2(f.x, f.z), c = (float)Math.Cos(a), s = (float)Math.Sin(a);
+        return new Vector3(d.x * c - d.z * s, d.x * s + d.z * c, 0).normalized * 2;
+    }
+
     static IEnumerable<Touch[]> Fight()
     {
         yield return new Touch[0];
+        bool fired = false;
         while (true)
         {
             var player = GameObject.FindGameObjectWithTag("Player");
             var giant = GameObject.FindGameObjectsWithTag("Enemy")
                 .Where(g => !((ConTitan)g.GetComponent(typeof(ConTitan))).deadFlg)
-                .OrderBy(g => Vector3.Distance(g.transform.position, player.transform.position)).FirstOrDefault();
+                .OrderBy(g => Near(g, player)).FirstOrDefault();
             if (giant == null) { yield return new Touch[0]; continue; }
-            var d = giant.transform.position - player.transform.position;
-            d.y = 0;
-            if (d.magnitude > 10)
+            if (((ConChara2)player.GetComponent(typeof(ConChara2))).holdMeflg)
             {
-                // Drag the move pad toward the giant, as the camera sees it.
-                var f = GameObject.Find("Camera").transform.forward;
-                float a = (float)Math.Atan2(f.x, f.z), c = (float)Math.Cos(a), s = (float)Math.Sin(a);
-                var off = new Vector3(d.x * c - d.z * s, d.x * s + d.z * c, 0).normalized * 2;
-                yield return At(Pad, TouchPhase.Began);
-                for (int k = 1; k <= 10; k++) yield return At(Pad + off * (k / 10f), TouchPhase.Moved);
-                yield return At(Pad + off, TouchPhase.Ended);
+                // Grabbed: press jump again and again to break free.
+                foreach (var t in Hold(Jump, 0.1f)) yield return t;
                 continue;
             }
-            foreach (var t in Hold(Wire, 0.1f)) yield return t;          // fire
-            foreach (var t in Wait(0.5f)) yield return t;
-            foreach (var t in Hold(Wire, 1.5f)) yield return t;          // pull in
-            for (int k = 0; k < 3; k++)
-                foreach (var t in Hold(Attack, 0.5f).Concat(Wait(0.2f))) yield return t;
-            foreach (var t in Hold(Jump, 0.1f).Concat(Wait(1f))) yield return t;   // wire back
+            if (!fired && Near(giant, player) < 25)
+            {
+                // Fire the wire at the giant, pull in, then call the wire back with a jump.
+                fired = true;
+                foreach (var t in Hold(Wire, 0.1f).Concat(Wait(0.3f)).Concat(Hold(Wire, 1f))) yield return t;
+                foreach (var t in Hold(Jump, 0.1f).Concat(Wait(1f))) yield return t;
+                continue;
+            }
+            if (Near(giant, player) > 3)
+            {
+                // Drag the move pad toward the giant, as the camera sees it, and hold it there.
+                yield return At(Pad, TouchPhase.Began);
+                for (int k = 1; k <= 10; k++) yield return At(Pad + Toward(giant, player) * (k / 10f), TouchPhase.Moved);
+                for (int k = 0; k < 100 && Near(giant, player) > 2; k++)
+                    yield return At(Pad + Toward(giant, player), TouchPhase.Moved);
+                yield return At(Pad, TouchPhase.Ended);
+                continue;
+            }
+            // Close in: jump and strike at the nape on the way up.
+            foreach (var t in Hold(Jump, 0.1f).Concat(Wait(0.2f)).Concat(Hold(Attack, 0.4f)).Concat(Wait(1f))) yield return t;
         }
-    }
-}
-public static class Dbg {
-    public static void Main2() {
-        Engine.Reset(); World.Register(); Engine.LoadLevel("title");
-        foreach (var n in new[]{"Start","Online","Other","Exit"}) { var g = GameObject.Find(n); Console.WriteLine(n+" "+g.transform.position); }
-        var ray = Camera.main.ScreenPointToRay(new Vector3(0,3,0));
-        Console.WriteLine(ray.origin+" "+ray.direction);
-        Physics.Raycast(ray, out var hit, 100, 256); Console.WriteLine(hit.transform?.gameObject.name);
     }
 }

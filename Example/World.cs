@@ -142,7 +142,7 @@ public static class World
             Box(w, 0.5f, 0.5f, 0.5f);
             var rb = w.AddComponent<Rigidbody>();
             rb.isKinematic = true;
-            rb.drag = 2;
+            rb.drag = 6;
             w.AddComponent<PhotonView>();
         }
         var joint = a.AddComponent<SpringJoint>();
@@ -208,7 +208,7 @@ public static class World
         headAE.AddComponent<TitanHeadAE>().se_eat = Sound(headAE, "se_eat");
         Box(Obj("HeadTaceEria", t, 0, 3, 0), 20, 10, 20, true).gameObject.AddComponent<HeadTaceEria>();
         var week = Obj("Week", t, 0, 4, -1);
-        Box(week, 2.5f, 3, 2.5f, true);
+        Box(week, 4, 4, 4, true);
         var w = week.AddComponent<ConTitanWeek>();
         w.se_zangeki2 = Sound(week, "se_zangeki2");
         w.se_tDown = Sound(week, "se_tDown");

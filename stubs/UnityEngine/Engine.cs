@@ -24,6 +24,7 @@ namespace UnityEngine
         public static bool quit;
         public static bool echo;
         public static int frame { get; private set; }
+        public static int loads { get; private set; }
         public static float time { get; private set; }
         public static event Action OnReset;
 
@@ -48,7 +49,8 @@ namespace UnityEngine
         {
             foreach (var g in scene) Kill(g);
             scene.Clear(); Physics.Clear();
-            Application.loadedLevelName = name; Console.WriteLine("DBG load " + name + " at " + frame);
+            Application.loadedLevelName = name;
+            loads++;
             if (levels.TryGetValue(name, out var build)) build();
         }
 
@@ -176,7 +178,7 @@ namespace UnityEngine
         {
             var src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
-            var copy = CloneTree(src, map);
+            var copy = CloneTree(src, map, null);
             copy.name = src.name + "(Clone)";
             copy.transform.position = position ?? src.transform.position;
             copy.transform.rotation = rotation ?? src.transform.rotation;
@@ -187,10 +189,11 @@ namespace UnityEngine
             return original is Component oc ? map[oc] : copy;
         }
 
-        static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
+        static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, Transform parent)
         {
             var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, self = src.self };
             map[src] = g; map[src.transform] = g.transform;
+            g.transform.parent = parent;
             g.transform.localPosition = src.transform.localPosition;
             g.transform.localRotation = src.transform.localRotation;
             foreach (var c in src.components.Where(c => !(c is Transform) && !c.dead))
@@ -200,7 +203,7 @@ namespace UnityEngine
                 map[c] = n;
             }
             foreach (var child in src.transform.children.ToList())
-                CloneTree(child.gameObject, map).transform.parent = g.transform;
+                CloneTree(child.gameObject, map, g.transform);
             return g;
         }
 
