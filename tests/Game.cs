@@ -31,7 +31,7 @@ static class Game
         Engine.SetTouches(new Touch(x, y, TouchPhase.Ended));
         Run(0.02f);
         Engine.SetTouches();
-        Run(0.02f);
+        Run(0.1f);
     }
 
     public static T Get<T>(string name) where T : Component => (T)GameObject.Find(name)?.GetComponent(typeof(T));
