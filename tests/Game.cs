@@ -24,6 +24,14 @@ static class Game
         Run(seconds);
     }
 
+    // A finger put down on a spot and slid by (dx, dy), then held.
+    public static void Drag(float x, float y, float dx, float dy, float seconds)
+    {
+        Hold(x, y, 0.02f);
+        for (int k = 1; k <= 10; k++) Hold(x + dx * k / 10, y + dy * k / 10, 0.02f, TouchPhase.Moved);
+        Hold(x + dx, y + dy, seconds, TouchPhase.Moved);
+    }
+
     // A finger down on a spot and lifted again, as the scripts see it.
     public static void Tap(float x, float y, float seconds = 0.15f)
     {
@@ -32,6 +40,27 @@ static class Game
         Run(0.02f);
         Engine.SetTouches();
         Run(0.1f);
+    }
+
+    public static void Until(System.Func<bool> done, float seconds)
+    {
+        for (int n = (int)(seconds / Time.deltaTime); n > 0 && !done(); n--) Engine.Frame();
+    }
+
+    // The player is carried to the giant's nape and strikes, as a swing on the wire would bring it.
+    public static void Strike(GameObject giant)
+    {
+        var week = giant.transform.FindChild("Week");
+        var player = Player.transform;
+        Engine.SetTouches(new Touch(4, -1, TouchPhase.Began));
+        for (int n = 0; n < 60 && !((ConTitanWeek)week.GetComponent(typeof(ConTitanWeek))).hitWeekFlg; n++)
+        {
+            player.position = week.position;
+            Engine.Frame();
+            if (n == 30) Engine.SetTouches(new Touch(4, -1, TouchPhase.Ended));
+            if (n == 31) Engine.SetTouches();
+        }
+        Engine.SetTouches();
     }
 
     public static T Get<T>(string name) where T : Component => (T)GameObject.Find(name)?.GetComponent(typeof(T));
