@@ -142,9 +142,9 @@ public static class World
             Box(w, 0.5f, 0.5f, 0.5f);
             var rb = w.AddComponent<Rigidbody>();
             rb.isKinematic = true;
-            rb.drag = 6;
             w.AddComponent<PhotonView>();
         }
+        a.rigidbody.drag = 6;
         var joint = a.AddComponent<SpringJoint>();
         joint.connectedBody = b.rigidbody;
         joint.spring = 20;
