@@ -212,7 +212,7 @@ public static class World
         var w = week.AddComponent<ConTitanWeek>();
         w.se_zangeki2 = Sound(week, "se_zangeki2");
         w.se_tDown = Sound(week, "se_tDown");
-        var hand = Obj("Hand", t, 1.5f, 2, 1);
+        var hand = Obj("Hand", t, 1.5f, 3, 1);
         Box(hand, 1, 0.5f, 0.5f, true);
         hand.AddComponent<ConTitanHand>();
         hand.AddComponent<ConTitanHold>().se_hold = Sound(hand, "se_hold");
