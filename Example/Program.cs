@@ -16,6 +16,7 @@ public static class Program
         int stage = args.Length > 0 ? int.Parse(args[0]) : 2;
         Engine.Reset();
         Engine.Seed(7);
+        Engine.echo = true;
         World.Register();
         PlayerPrefs.SetInt("clearStage", stage - 1);
         Engine.LoadLevel("title");
