@@ -214,7 +214,7 @@ public static class World
         w.se_tDown = Sound(week, "se_tDown");
         var hand = Obj("Hand", t, 1.5f, 3, 1);
         Box(hand, 1, 0.5f, 0.5f, true);
-        hand.AddComponent<ConTitanHand>();
+        hand.AddComponent<ConTitanHand>().traceFlg = true;
         hand.AddComponent<ConTitanHold>().se_hold = Sound(hand, "se_hold");
         var foot = Obj("Foot", t, 0, 0.5f, 1);
         Box(foot, 1.5f, 1, 2, true);

@@ -142,6 +142,24 @@ public class GiantTests
     }
 
     [Fact]
+    public void HeadAndHandTurnToThePlayerAndTheTriggerSwells()
+    {
+        Game.Start("1", ("nowStage", 1));
+        Game.Run(3);
+        var giant = Game.Giants[0].transform;
+        var head = (ConTitanHead)giant.FindChild("Head").GetComponent(typeof(ConTitanHead));
+        var hand = giant.FindChild("Hand");
+        Game.Player.transform.position = giant.position + giant.rotation * new Vector3(6, 3, 6);
+        Game.Run(0.1f);
+        Assert.True(head.traceFlg);
+        Assert.InRange(head.transform.localRotation.y, 0.1f, 0.31f);
+        Assert.NotEqual(giant.rotation, hand.rotation);
+        var trigger = (BoxCollider)giant.GetComponent(typeof(BoxCollider));
+        Game.Until(() => trigger.size.x == 3000, 32);
+        Assert.Equal(3000, trigger.size.x);
+    }
+
+    [Fact]
     public void ReservesSpawnAnotherGiantOnEachDeath()
     {
         Game.Start("1", ("nowStage", 12));

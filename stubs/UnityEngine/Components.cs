@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
+    public enum RigidbodyConstraints { None = 0 }
     public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
     public enum AudioRolloffMode { Logarithmic, Linear }
 
@@ -34,7 +34,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger;
-        public bool enabled = true;
         internal virtual Vector3 Half => Vector3.zero;
         internal virtual Vector3 Center => transform.position;
     }

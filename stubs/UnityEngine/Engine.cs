@@ -257,7 +257,7 @@ namespace UnityEngine
             else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
         }
 
-        static IEnumerable<Collider> Live() => Engine.Components<Collider>().Where(c => c.enabled);
+        static IEnumerable<Collider> Live() => Engine.Components<Collider>();
 
         static bool Apart(Collider a, Collider b) =>
             a.transform.root == b.transform.root || ignored.Contains((a.gameObject.layer, b.gameObject.layer));
@@ -361,9 +361,15 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static Object Load(string path, Type type) =>
-            Engine.Prefab(path) ?? (Object)new GameObject(path.Substring(path.LastIndexOf('/') + 1)) { inScene = false }.Detach();
-        static GameObject Detach(this GameObject g) { Engine.scene.Remove(g); return g; }
+        // A path with no registered prefab gives a blank placeholder (missing art), kept out of the scene.
+        public static Object Load(string path, Type type)
+        {
+            var prefab = Engine.Prefab(path);
+            if (prefab != null) return prefab;
+            var blank = new GameObject(path.Substring(path.LastIndexOf('/') + 1)) { inScene = false };
+            Engine.scene.Remove(blank);
+            return blank;
+        }
     }
 
     public static class Random
@@ -375,7 +381,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 0.02f;
-        public static float time => Engine.time;
     }
 
     public static class Debug
