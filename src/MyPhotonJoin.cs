@@ -35,7 +35,7 @@ public class MyPhotonJoin : MonoBehaviour {
 	//ルームに入ったときの処理
 	void OnJoinedRoom(){
 		// The count already includes this player, so join order picks the character and spawn
-		// point. A fifth player or later gets nothing.
+		// point. A fifth player or later gets the controls but no character.
 		int checkNumber = PhotonNetwork.room.playerCount;
 		Instantiate(Resources.Load("other/Camera Relative Controls",typeof(GameObject)));
 
