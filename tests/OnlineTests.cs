@@ -42,6 +42,12 @@ public class OnlineTests
         view.RPC("moveSync", PhotonTargets.All, new Vector3(5, -1.5f, 5));
         Game.Run(0.5f);
         Assert.Equal(new Vector3(5, -1.5f, 5), remote.transform.position);
+        // A hit box that meets another player takes 5 of its life.
+        view.RPC("moveSync", PhotonTargets.All, me.transform.position);
+        Game.Run(0.3f);
+        Game.Tap(4, -1, 0.6f);
+        Assert.Equal(15, ((ConChara2)remote.GetComponent(typeof(ConChara2))).life);
+        Assert.Equal(20, me.life);
         Game.Drag(-10, -5, 0, 2, 0.3f);
         Assert.Equal(7, ((SyncChara)me.GetComponent(typeof(SyncChara))).animeState);
         Engine.SetTouches();
