@@ -30,9 +30,9 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var g in scene) Kill(g);
-            scene.Clear(); prefabBuilders.Clear(); prefabs.Clear(); levels.Clear(); touches.Clear(); keys.Clear();
-            log.Clear(); errors.Clear(); PlayerPrefs.prefs.Clear(); Physics.Clear();
+            ClearScene();
+            prefabBuilders.Clear(); prefabs.Clear(); levels.Clear(); touches.Clear(); keys.Clear();
+            log.Clear(); errors.Clear(); PlayerPrefs.prefs.Clear();
             RenderSettings.fog = false; RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f, 1);
             pendingLevel = null; Application.loadedLevelName = null; quit = false;
             platform = RuntimePlatform.Android; frame = 0; time = 0; Seed(0);
@@ -45,10 +45,16 @@ namespace UnityEngine
         public static void SetTouches(params Touch[] list) { touches.Clear(); touches.AddRange(list); }
         public static void SetKey(KeyCode key, bool held) { if (held) keys.Add(key); else keys.Remove(key); }
 
-        public static void LoadLevel(string name)
+        static void ClearScene()
         {
             foreach (var g in scene) Kill(g);
-            scene.Clear(); Physics.Clear();
+            scene.Clear();
+            Physics.Clear();
+        }
+
+        public static void LoadLevel(string name)
+        {
+            ClearScene();
             Application.loadedLevelName = name;
             loads++;
             if (levels.TryGetValue(name, out var build)) build();
