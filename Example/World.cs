@@ -147,8 +147,8 @@ public static class World
         a.rigidbody.drag = 6;
         var joint = a.AddComponent<SpringJoint>();
         joint.connectedBody = b.rigidbody;
-        joint.spring = 20;
-        joint.damper = 1;
+        joint.spring = 50;
+        joint.damper = 10;
         var kidou = b.AddComponent<RittaiKidou>();
         kidou.se_rittai = Sound(b, "se_rittai");
         kidou.se_return = Sound(b, "se_return");

@@ -14,16 +14,25 @@ public class WireTests
     public void WireFiresHooksPullsAndComesBack()
     {
         Game.Start("1", ("nowStage", 1), ("lvWire", 3));
-        Wall("WallInCubeF", 8);
-        Wall("Building", 16);
         Game.Run(0.5f);
         var wireA = GameObject.Find("WireA");
         var wireB = GameObject.Find("WireB");
         var kidou = (RittaiKidou)wireB.GetComponent(typeof(RittaiKidou));
         var spring = (SpringJoint)wireA.GetComponent(typeof(SpringJoint));
         Assert.Equal(2200, kidou.wireBForth);
-        Assert.Equal(36, spring.maxDistance);
         var player = Game.Player.transform;
+
+        // Fired at open ground, the wire hangs at its length, 36 at lvWire 3, till a jump calls it back.
+        Game.Tap(8, 3, 0.04f);
+        Game.Run(3);
+        Assert.Equal(36, Vector3.Distance(wireB.transform.position, player.position), 0);
+        Game.Tap(4, 3, 0.04f);
+        Game.Run(2);
+        Assert.False(kidou.hassya);
+
+        // The next shot flies as the first did and hooks the building behind the inner wall.
+        Wall("WallInCubeF", 8);
+        Wall("Building", 16);
         Game.Tap(8, 3, 0.04f);
         Game.Run(0.5f);
         Assert.True(wireB.rigidbody.isKinematic);

@@ -13,7 +13,9 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool isKinematic;
+        bool kinematic;
+        // A kinematic body has no velocity of its own.
+        public bool isKinematic { get => kinematic; set { kinematic = value; if (value) velocity = Vector3.zero; } }
         public bool useGravity = true;
         public float mass = 1, drag;
         public RigidbodyConstraints constraints;

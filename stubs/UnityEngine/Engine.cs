@@ -281,16 +281,18 @@ namespace UnityEngine
         internal static void Step()
         {
             float dt = Time.deltaTime;
+            // A spring joint pulls both bodies it joins; a kinematic one is not moved.
+            foreach (var joint in Engine.Components<SpringJoint>().Where(j => j.connectedBody != null && j.rigidbody != null))
+            {
+                var d = joint.connectedBody.transform.position - joint.transform.position;
+                if (d.magnitude > joint.maxDistance)
+                    foreach (var (rb, pull) in new[] { (joint.rigidbody, d), (joint.connectedBody, -d) })
+                        if (!rb.isKinematic)
+                            rb.velocity += (pull.normalized * (joint.spring * (d.magnitude - joint.maxDistance)) - rb.velocity * joint.damper) * (dt / rb.mass);
+            }
             foreach (var rb in Engine.Components<Rigidbody>().Where(r => !r.isKinematic))
             {
                 if (rb.useGravity) rb.velocity += gravity * dt;
-                var joint = rb.GetComponent<SpringJoint>();
-                if (joint != null && joint.connectedBody != null)
-                {
-                    var d = joint.connectedBody.transform.position - rb.transform.position;
-                    if (d.magnitude > joint.maxDistance)
-                        rb.velocity += (d.normalized * (joint.spring * (d.magnitude - joint.maxDistance)) - rb.velocity * joint.damper) * (dt / rb.mass);
-                }
                 rb.velocity *= Math.Max(0, 1 - rb.drag * dt);
                 rb.transform.position += rb.velocity * dt;
             }
