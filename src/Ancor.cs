@@ -33,7 +33,7 @@ public class Ancor : MonoBehaviour {
 		AncorB = GameObject.Find("WireB") ;				//ワイヤアンカー
 		target = GameObject.Find("target");
 		ancorApos = transform.localPosition ;			//戦闘アンカー初期位置
-		ancorBpos = transform.localPosition ;			//ワイヤアンカー初期位置
+		ancorBpos = AncorB.transform.localPosition ;	//ワイヤアンカー初期位置
 		
 
 		// The whole state machine runs here on about a 0.01 s tick, not in Update. Inner while

@@ -335,6 +335,8 @@ public class Customize : MonoBehaviour
 			playSe(se_up.clip);
 			PlayerPrefs.SetInt("point", point - m_v2);
 			PlayerPrefs.SetInt(m_up, tmpParam + 1);
+			// Refreshed at once, so a tap before the reload pays the new price from the new points.
+			init();
 			// The delay lets the sound play before the scene reloads; reloading reruns init, which
 			// refreshes levels, costs and texts.
 			yield return new WaitForSeconds(0.3f);

@@ -37,6 +37,8 @@ public class SyncChara : MonoBehaviour{
 		CC2chash = (ConChara2)GetComponent(typeof(ConChara2));
 
 		photonView = (PhotonView)GetComponent(typeof(PhotonView));
+		// A remote copy stays where it is until the first sync arrives.
+		correctPlayerPos = transform.position;	correctPlayerRot = transform.rotation;
 
 		//ルームに入るまで
 		while(PhotonNetwork.room==null){   //ルームに入っていなかったら
@@ -196,6 +198,7 @@ public class SyncWire : MonoBehaviour{
 	public virtual IEnumerator Start(){
 		//最適化のために
 		thisTrans = transform;
+		correctPlayerPos = thisTrans.position;
 
 		photonView = (PhotonView)GetComponent(typeof(PhotonView));
 		
@@ -303,7 +306,8 @@ public class TitanBodyAE: MonoBehaviour {
 	public virtual void OnTriggerEnter(Collider c){
 		if(thisTitan!=null){
 			//プレイヤーにあたったら
-			if(c.gameObject.tag=="Player"){
+			// Trigger calls reach this script while it is disabled too; disabled, it deals no damage.
+			if(c.gameObject.tag=="Player" && this.enabled){
 				// 50の足ブチ
 				if(thisTitan.gameObject.name=="50(Clone)"){
 					//攻撃が当たる
@@ -640,7 +644,7 @@ public class TitanAsimoto : MonoBehaviour {
 		
 		
 		//跳ねる
-		while(tmpThisTrans.position.y < -3.1f){
+		while(tmpThisTrans.position.y <= -3){
 			thisTitan.position = new Vector3(thisTitan.position.x, thisTitan.position.y + 100 * Time.deltaTime, thisTitan.position.z); 
 			
 			yield return new WaitForSeconds(0.06f);

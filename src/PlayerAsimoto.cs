@@ -10,9 +10,9 @@ public class PlayerAsimoto : MonoBehaviour {
 
 
 	// Use this for initialization
-	void Start () {
-		// A scene object named WireB that carries RittaiKidou must exist.
-		RKcash = (RittaiKidou)GameObject.Find("WireB").GetComponent(typeof(RittaiKidou));
+	void Awake () {
+		// This player's own WireB, found before RittaiKidou's Start takes it out from under the player.
+		RKcash = (RittaiKidou)transform.parent.GetComponentInChildren(typeof(RittaiKidou));
 		// The parent is moved, so these feet must be a child of the player.
 		playerPos = this.transform.parent;
 	}

@@ -143,5 +143,6 @@ public class SelectStage : MonoBehaviour
 		AndroidJavaClass  unityPlayer  =  new AndroidJavaClass("com.unity3d.player.UnityPlayer" );
 		AndroidJavaObject  activity  =  unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		javaObj.Call("show",new object[]{activity}	);
+		javaObj.Dispose();	activity.Dispose();	unityPlayer.Dispose();
 	}
 }

@@ -128,6 +128,11 @@ public class GiantTests
         Game.Run(1);
         Touch("BodyAE", "headSliding", 0.4f);
         Assert.Equal(life - 110, cc.life);
+        // Touched again in the same slide, the body's zone takes no more.
+        cc.transform.position = new Vector3(0, 500, 0);
+        Engine.Frame();
+        Touch("BodyAE", "headSliding", 0);
+        Assert.Equal(life - 110, cc.life);
 
         Object.Instantiate(Resources.Load("Block", typeof(GameObject)), cc.transform.position, Quaternion.identity);
         Game.Run(0.1f);

@@ -42,6 +42,10 @@ public class OnlineTests
         view.RPC("moveSync", PhotonTargets.All, new Vector3(5, -1.5f, 5));
         Game.Run(0.5f);
         Assert.Equal(new Vector3(5, -1.5f, 5), remote.transform.position);
+        // Its feet on a roof leave this player's wire as it was.
+        view.RPC("moveSync", PhotonTargets.All, new Vector3(-40, 18.5f, 60));
+        Game.Run(0.5f);
+        Assert.Equal(0.7f, me.rittaiKidouChash.playerPosCon);
         // A hit box that meets another player takes 5 of its life.
         view.RPC("moveSync", PhotonTargets.All, me.transform.position);
         Game.Run(0.3f);

@@ -24,5 +24,15 @@ public class UpgradeTests
         Assert.Equal(loads + 1, Engine.loads);
         Assert.Equal(3, PlayerPrefs.GetInt("lvLife"));
         Assert.Equal(2, PlayerPrefs.GetInt("point"));
+
+        // A second tap before the reload pays the next level's price.
+        Game.Start("edit", ("point", 30), ("lvLife", 2));
+        Game.Run(0.6f);
+        Game.Tap(16, 15, 0.1f);
+        Game.Hold(16, 15, 0.1f);
+        Engine.SetTouches();
+        Game.Run(0.5f);
+        Assert.Equal(4, PlayerPrefs.GetInt("lvLife"));
+        Assert.Equal(5, PlayerPrefs.GetInt("point"));
     }
 }

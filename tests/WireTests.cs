@@ -113,7 +113,6 @@ public class WireTests
         var b = World.Obj("WireB", null, 0, 1, 0);
         b.AddComponent<Rigidbody>().isKinematic = true;
         b.AddComponent<SpringJoint>();
-        b.AddComponent<Wire>();
         Engine.Run(0.1f);
         ancor.hassya = true;
         Engine.Run(0.4f);
@@ -121,6 +120,10 @@ public class WireTests
         Engine.Run(1.5f);
         Assert.False(ancor.hassya);
         Assert.Equal(0.5f, a.transform.position.z, 0);
+        // Each end goes back to its own start.
+        Assert.Equal(new Vector3(0, 1, 0), b.transform.position);
+
+        b.AddComponent<Wire>();
 
         World.Box(World.Obj("Building", null, 0, 0, 12), 20, 20, 1);
         ancor.hassya = true;

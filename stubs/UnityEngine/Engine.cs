@@ -159,6 +159,13 @@ namespace UnityEngine
                 if (b.enabled && Alive(b)) Send(b, name, args);
         }
 
+        // Physics messages reach disabled behaviours too, as the engine sends them.
+        internal static void SendPhysics(GameObject g, string name, object arg)
+        {
+            foreach (var b in g.components.OfType<MonoBehaviour>().ToList())
+                if (Alive(b)) Send(b, name, arg);
+        }
+
         /// <summary>Sends a message to every live behaviour in the scene.</summary>
         public static void Broadcast(string name, params object[] args)
         {
@@ -307,8 +314,8 @@ namespace UnityEngine
                 if (trigger) Both(a, b, touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter");
                 else if (!touching.Contains((a, b)) && (Moving(a) || Moving(b)))
                 {
-                    Engine.Send(a.gameObject, "OnCollisionEnter", new Collision(b.gameObject));
-                    Engine.Send(b.gameObject, "OnCollisionEnter", new Collision(a.gameObject));
+                    Engine.SendPhysics(a.gameObject, "OnCollisionEnter", new Collision(b.gameObject));
+                    Engine.SendPhysics(b.gameObject, "OnCollisionEnter", new Collision(a.gameObject));
                 }
             }
             foreach (var (a, b) in touching)
@@ -318,8 +325,8 @@ namespace UnityEngine
 
         static void Both(Collider a, Collider b, string message)
         {
-            Engine.Send(a.gameObject, message, b);
-            Engine.Send(b.gameObject, message, a);
+            Engine.SendPhysics(a.gameObject, message, b);
+            Engine.SendPhysics(b.gameObject, message, a);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
@@ -414,7 +421,12 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args) { this.className = className; Debug.Log("java new " + className); }
         public void Call(string method, params object[] args) => Debug.Log("java " + className + "." + method);
         public void CallStatic(string method, params object[] args) => Debug.Log("java " + className + "." + method);
-        public T GetStatic<T>(string field) { Debug.Log("java " + className + "." + field); return default; }
+        public T GetStatic<T>(string field)
+        {
+            Debug.Log("java " + className + "." + field);
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + field) : default;
+        }
+        public void Dispose() => Debug.Log("java dispose " + className);
     }
 
     public class AndroidJavaClass : AndroidJavaObject
