@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -123,7 +121,7 @@ public class ConChara2 : MonoBehaviour
 			}
 			// The room is closed once the count has settled, so no one can join a round in
 			// progress.
-			if (!RuntimeServices.EqualityOperator(PhotonNetwork.room, null))
+			if (PhotonNetwork.room != null)
 			{
 				PhotonNetwork.room.open = false;
 			}

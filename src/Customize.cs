@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityObject = UnityEngine.Object;
 
@@ -160,37 +159,37 @@ public class Customize : MonoBehaviour
 			text = ((UnityObject)array[num].gameObject).name;
 			if (text == "Text_point")
 			{
-				textMesh.text = RuntimeServices.op_Addition(point, "P");
+				textMesh.text = point + "P";
 			}
 			else
 			{
 				if (text == "Text_life")
 				{
-					textMesh.text = RuntimeServices.op_Addition("LIFE Lv.", lvLife);
+					textMesh.text = "LIFE Lv." + lvLife;
 				}
 				else
 				{
 					if (text == "Text_attack")
 					{
-						textMesh.text = RuntimeServices.op_Addition("ATTACK Lv.", lvAtk);
+						textMesh.text = "ATTACK Lv." + lvAtk;
 					}
 					else
 					{
 						if (text == "Text_speed")
 						{
-							textMesh.text = RuntimeServices.op_Addition("SPEED Lv.", lvSpeed);
+							textMesh.text = "SPEED Lv." + lvSpeed;
 						}
 						else
 						{
 							if (text == "Text_jump")
 							{
-								textMesh.text = RuntimeServices.op_Addition("JUMP Lv.", lvJump);
+								textMesh.text = "JUMP Lv." + lvJump;
 							}
 							else
 							{
 								if (text == "Text_wire")
 								{
-									textMesh.text = RuntimeServices.op_Addition("WIRE Lv.", lvWire);
+									textMesh.text = "WIRE Lv." + lvWire;
 								}
 								else
 								{
@@ -204,7 +203,7 @@ public class Customize : MonoBehaviour
 										}
 										else
 										{
-											textMesh.text = RuntimeServices.op_Addition(ptLife, "P");
+											textMesh.text = ptLife + "P";
 										}
 									}
 									else
@@ -217,7 +216,7 @@ public class Customize : MonoBehaviour
 											}
 											else
 											{
-												textMesh.text = RuntimeServices.op_Addition(ptAtk, "P");
+												textMesh.text = ptAtk + "P";
 											}
 										}
 										else
@@ -230,7 +229,7 @@ public class Customize : MonoBehaviour
 												}
 												else
 												{
-													textMesh.text = RuntimeServices.op_Addition(ptSpeed, "P");
+													textMesh.text = ptSpeed + "P";
 												}
 											}
 											else
@@ -243,7 +242,7 @@ public class Customize : MonoBehaviour
 													}
 													else
 													{
-														textMesh.text = RuntimeServices.op_Addition(ptJump, "P");
+														textMesh.text = ptJump + "P";
 													}
 												}
 												else
@@ -256,7 +255,7 @@ public class Customize : MonoBehaviour
 														}
 														else
 														{
-															textMesh.text = RuntimeServices.op_Addition(ptWire, "P");
+															textMesh.text = ptWire + "P";
 														}
 													}
 												}

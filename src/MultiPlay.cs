@@ -1,7 +1,6 @@
 //多人数ゲームの方で使うスクリプト
 using UnityEngine;
 using System.Collections;
-using Boo.Lang;
 
 //------------　キャラクター動きをホスト鯖に映すスクリプト -----------
 public class SyncChara : MonoBehaviour{
