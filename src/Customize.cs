@@ -1,12 +1,11 @@
 using System;
 using UnityEngine;
-using UnityObject = UnityEngine.Object;
 
 [Serializable]
 public class Customize : MonoBehaviour
 {
 
-	private bool oneTopFlg = default(bool);
+	private bool oneTopFlg;
 	private Ray ray;
 	private RaycastHit hit;
 	private Vector3 touchPos;
@@ -96,7 +95,7 @@ public class Customize : MonoBehaviour
 		setPt();
 		get3dText(lvText, "Bile");
 		get3dText(ptText, "BileIn");
-		touchPos = new Vector3(0, 0, 0);
+		touchPos = Vector3.zero;
 	}
 
 	/// <summary>
@@ -135,11 +134,11 @@ public class Customize : MonoBehaviour
 	/// </summary>
 	public int getPt(int m_lv)
 	{
-		int num = 5;
-		num *= m_lv;
-		if (num >= 100)
-			num = 100;
-		return num;
+		int pt = 5;
+		pt *= m_lv;
+		if (pt >= 100)
+			pt = 100;
+		return pt;
 	}
 
 	/// <summary>
@@ -148,52 +147,48 @@ public class Customize : MonoBehaviour
 	public void get3dText(GameObject[] m_objc, string m_tag)
 	{
 		m_objc = GameObject.FindGameObjectsWithTag(m_tag);
-		TextMesh textMesh = default(TextMesh);
-		string text = default(string);
-		int num = 0;
-		GameObject[] array = m_objc;
-		int length = array.Length;
-		while (num < length)
+		int i = 0;
+		while (i < m_objc.Length)
 		{
-			textMesh = (TextMesh)array[num].GetComponent("TextMesh");
-			text = ((UnityObject)array[num].gameObject).name;
-			if (text == "Text_point")
+			TextMesh textMesh = (TextMesh)m_objc[i].GetComponent("TextMesh");
+			string objName = m_objc[i].name;
+			if (objName == "Text_point")
 			{
 				textMesh.text = point + "P";
 			}
 			else
 			{
-				if (text == "Text_life")
+				if (objName == "Text_life")
 				{
 					textMesh.text = "LIFE Lv." + lvLife;
 				}
 				else
 				{
-					if (text == "Text_attack")
+					if (objName == "Text_attack")
 					{
 						textMesh.text = "ATTACK Lv." + lvAtk;
 					}
 					else
 					{
-						if (text == "Text_speed")
+						if (objName == "Text_speed")
 						{
 							textMesh.text = "SPEED Lv." + lvSpeed;
 						}
 						else
 						{
-							if (text == "Text_jump")
+							if (objName == "Text_jump")
 							{
 								textMesh.text = "JUMP Lv." + lvJump;
 							}
 							else
 							{
-								if (text == "Text_wire")
+								if (objName == "Text_wire")
 								{
 									textMesh.text = "WIRE Lv." + lvWire;
 								}
 								else
 								{
-									if (text == "Point_life")
+									if (objName == "Point_life")
 									{
 										// At the cap the price shows "-" and hitObj ignores that
 										// button.
@@ -208,7 +203,7 @@ public class Customize : MonoBehaviour
 									}
 									else
 									{
-										if (text == "Point_attack")
+										if (objName == "Point_attack")
 										{
 											if (isParamMax(lvAtk, maxAtk))
 											{
@@ -221,7 +216,7 @@ public class Customize : MonoBehaviour
 										}
 										else
 										{
-											if (text == "Point_speed")
+											if (objName == "Point_speed")
 											{
 												if (isParamMax(lvSpeed, maxSpeed))
 												{
@@ -234,7 +229,7 @@ public class Customize : MonoBehaviour
 											}
 											else
 											{
-												if (text == "Point_jump")
+												if (objName == "Point_jump")
 												{
 													if (isParamMax(lvJump, maxJump))
 													{
@@ -247,7 +242,7 @@ public class Customize : MonoBehaviour
 												}
 												else
 												{
-													if (text == "Point_wire")
+													if (objName == "Point_wire")
 													{
 														if (isParamMax(lvWire, maxWire))
 														{
@@ -268,7 +263,7 @@ public class Customize : MonoBehaviour
 					}
 				}
 			}
-			num++;
+			i++;
 		}
 	}
 
@@ -277,43 +272,43 @@ public class Customize : MonoBehaviour
 	/// </summary>
 	public void hitObj()
 	{
-		string text = ((UnityObject)hit.transform.gameObject).name;
-		if (text == "Bt_life")
+		string objName = hit.transform.gameObject.name;
+		if (objName == "Bt_life")
 		{
 			if (!isParamMax(lvLife, maxLife))
-				StartCoroutine_Auto(paramUp(point, ptLife, "lvLife"));
+				StartCoroutine(paramUp(point, ptLife, "lvLife"));
 		}
 		else
 		{
-			if (text == "Bt_attack")
+			if (objName == "Bt_attack")
 			{
 				if (!isParamMax(lvAtk, maxAtk))
-					StartCoroutine_Auto(paramUp(point, ptAtk, "lvAtk"));
+					StartCoroutine(paramUp(point, ptAtk, "lvAtk"));
 			}
 			else
 			{
-				if (text == "Bt_speed")
+				if (objName == "Bt_speed")
 				{
 					if (!isParamMax(lvSpeed, maxSpeed))
-						StartCoroutine_Auto(paramUp(point, ptSpeed, "lvSpeed"));
+						StartCoroutine(paramUp(point, ptSpeed, "lvSpeed"));
 				}
 				else
 				{
-					if (text == "Bt_jump")
+					if (objName == "Bt_jump")
 					{
 						if (!isParamMax(lvJump, maxJump))
-							StartCoroutine_Auto(paramUp(point, ptJump, "lvJump"));
+							StartCoroutine(paramUp(point, ptJump, "lvJump"));
 					}
 					else
 					{
-						if (text == "Bt_wire")
+						if (objName == "Bt_wire")
 						{
 							if (!isParamMax(lvWire, maxWire))
-								StartCoroutine_Auto(paramUp(point, ptWire, "lvWire"));
+								StartCoroutine(paramUp(point, ptWire, "lvWire"));
 						}
 						else
 						{
-							if (text == "Bt_ok")
+							if (objName == "Bt_ok")
 								Application.LoadLevel("selectLv");
 						}
 					}

@@ -132,7 +132,6 @@ namespace UnityEngine
             Engine.Step(this, co);
             return co;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
     }
 
     public sealed class Transform : Component
