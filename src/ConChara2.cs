@@ -401,33 +401,29 @@ public class ConChara2 : MonoBehaviour
 		// drag to y 5 stays at y 2.
 		hit.transform.position = new Vector3(hit.point.x, hit.point.y, hit.transform.position.z);
 		oneTopFlg = false;
-		if (!(hit.transform.position.y > m_offset.y - (float)m_max))
+		if (!(hit.transform.position.y > m_offset.y - m_max))
 		{
-			float y = m_offset.y - (float)m_max;
 			Vector3 position = hit.transform.position;
-			position.y = y;
+			position.y = m_offset.y - m_max;
 			hit.transform.position = position;
 		}
-		if (!(hit.transform.position.y < m_offset.y + (float)m_max))
+		if (!(hit.transform.position.y < m_offset.y + m_max))
 		{
-			float y2 = m_offset.y + (float)m_max;
-			Vector3 position2 = hit.transform.position;
-			position2.y = y2;
-			hit.transform.position = position2;
+			Vector3 position = hit.transform.position;
+			position.y = m_offset.y + m_max;
+			hit.transform.position = position;
 		}
-		if (!(hit.transform.position.x > m_offset.x - (float)m_max))
+		if (!(hit.transform.position.x > m_offset.x - m_max))
 		{
-			float x = m_offset.x - (float)m_max;
-			Vector3 position3 = hit.transform.position;
-			position3.x = x;
-			hit.transform.position = position3;
+			Vector3 position = hit.transform.position;
+			position.x = m_offset.x - m_max;
+			hit.transform.position = position;
 		}
-		if (!(hit.transform.position.x < m_offset.x + (float)m_max))
+		if (!(hit.transform.position.x < m_offset.x + m_max))
 		{
-			float x2 = m_offset.x + (float)m_max;
-			Vector3 position4 = hit.transform.position;
-			position4.x = x2;
-			hit.transform.position = position4;
+			Vector3 position = hit.transform.position;
+			position.x = m_offset.x + m_max;
+			hit.transform.position = position;
 		}
 	}
 
@@ -452,13 +448,13 @@ public class ConChara2 : MonoBehaviour
 			curten = GameObject.Find("Black");
 			curten.active = false;
 			CRCchash = (CameraRelativeControl)GetComponent(typeof(CameraRelativeControl));
-			GameObject gameObject = GameObject.Find("Camera");
-			GameObject gameObject2 = GameObject.Find("CameraPivot");
-			((ZoomCamera)gameObject.GetComponent(typeof(ZoomCamera))).origin = base.transform;
-			((FollowTransform)gameObject2.GetComponent(typeof(FollowTransform))).targetTransform = base.transform;
+			GameObject cameraObj = GameObject.Find("Camera");
+			GameObject pivotObj = GameObject.Find("CameraPivot");
+			((ZoomCamera)cameraObj.GetComponent(typeof(ZoomCamera))).origin = transform;
+			((FollowTransform)pivotObj.GetComponent(typeof(FollowTransform))).targetTransform = transform;
 			// The same pivot is shared by this class and CameraRelativeControl.
-			CRCchash.cameraPivot = (cameraPivot = gameObject2.transform);
-			CRCchash.cameraTransform = gameObject.transform;
+			CRCchash.cameraPivot = (cameraPivot = pivotObj.transform);
+			CRCchash.cameraTransform = cameraObj.transform;
 		}
 		chara = transform.FindChild("Chara").gameObject;
 	}
@@ -550,13 +546,12 @@ public class ConChara2 : MonoBehaviour
 		}
 		else
 		{
-			int num = 0;
-			int @int = PlayerPrefs.GetInt("nowStage", 1);
-			num = PlayerPrefs.GetInt("clearStage", 0);
+			int nowStage = PlayerPrefs.GetInt("nowStage", 1);
+			int clearStage = PlayerPrefs.GetInt("clearStage", 0);
 			// clearStage only ever goes up. Replaying an earlier stage does not lower it.
-			if (num <= @int)
+			if (clearStage <= nowStage)
 			{
-				PlayerPrefs.SetInt("clearStage", @int);
+				PlayerPrefs.SetInt("clearStage", nowStage);
 			}
 			// Points earned in the round are added to the saved total only on a win.
 			PlayerPrefs.SetInt("point", point + PlayerPrefs.GetInt("point", 0));
@@ -576,11 +571,11 @@ public class ConChara2 : MonoBehaviour
 		UnityEngine.Object.Destroy(bgm);
 		if (life <= 0)
 		{
-			UnityEngine.Object.Instantiate((GameObject)Resources.Load("BGM_lose", typeof(GameObject)));
+			UnityEngine.Object.Instantiate(Resources.Load("BGM_lose", typeof(GameObject)));
 		}
 		else
 		{
-			UnityEngine.Object.Instantiate((GameObject)Resources.Load("BGM_win", typeof(GameObject)));
+			UnityEngine.Object.Instantiate(Resources.Load("BGM_win", typeof(GameObject)));
 		}
 	}
 
@@ -597,13 +592,13 @@ public class ConChara2 : MonoBehaviour
 		case 40:
 		case 48:
 			UnityEngine.Object.Destroy(bgm);
-			bgm = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("BGM_boss", typeof(GameObject)));
+			bgm = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("BGM_boss", typeof(GameObject)));
 			break;
 		default:
 			if (m_stg >= 25)
 			{
 				UnityEngine.Object.Destroy(bgm);
-				bgm = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("BGM_lv2", typeof(GameObject)));
+				bgm = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("BGM_lv2", typeof(GameObject)));
 			}
 			break;
 		}
@@ -612,50 +607,48 @@ public class ConChara2 : MonoBehaviour
 	public virtual void mikasatan()
 	{
 		GameObject.FindGameObjectWithTag("Chara").SetActive(false);
-		GameObject gameObject = null;
-		gameObject = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("mikasanon", typeof(GameObject)));
-		GameObject gameObject2 = null;
-		gameObject2 = GameObject.FindGameObjectWithTag("Player");
-		gameObject.transform.parent = gameObject2.transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		Quaternion localRotation = gameObject.transform.localRotation;
+		GameObject mikasa = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("mikasanon", typeof(GameObject)));
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		mikasa.transform.parent = player.transform;
+		mikasa.transform.localPosition = Vector3.zero;
+		Quaternion localRotation = mikasa.transform.localRotation;
 		localRotation.y = 0;
-		gameObject.transform.localRotation = localRotation;
+		mikasa.transform.localRotation = localRotation;
 		((SpringJoint)GameObject.Find("WireA").GetComponent(typeof(SpringJoint))).damper = 10f;
 		UnityEngine.Object.Destroy(GameObject.Find("BGM"));
-		bgm = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("BGM_mikasatan2", typeof(GameObject)));
+		bgm = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("BGM_mikasatan2", typeof(GameObject)));
 	}
 
 	public virtual void fixTitanZanki()
 	{
 		// Stages 48 and 24 are checked before the ranges, so they override them. Below stage 12,
 		// titanZanki keeps its current value.
-		byte @int = (byte)PlayerPrefs.GetInt("nowStage", 1);
-		if (@int == 48)
+		byte stage = (byte)PlayerPrefs.GetInt("nowStage", 1);
+		if (stage == 48)
 		{
 			titanZanki = 6;
 		}
-		else if (@int == 24)
+		else if (stage == 24)
 		{
 			titanZanki = 4;
 		}
-		else if (@int >= 41)
+		else if (stage >= 41)
 		{
 			titanZanki = 5;
 		}
-		else if (@int >= 33)
+		else if (stage >= 33)
 		{
 			titanZanki = 4;
 		}
-		else if (@int >= 20)
+		else if (stage >= 20)
 		{
 			titanZanki = 3;
 		}
-		else if (@int >= 16)
+		else if (stage >= 16)
 		{
 			titanZanki = 2;
 		}
-		else if (@int >= 12)
+		else if (stage >= 12)
 		{
 			titanZanki = 1;
 		}
@@ -665,27 +658,25 @@ public class ConChara2 : MonoBehaviour
 	{
 		// Random.Range with ints excludes the maximum, so this picks 1 to 7 and fog comes on one
 		// time in seven. Start falls in 30 to 60 and end in 100 to 700.
-		byte b = (byte)UnityEngine.Random.Range(1, 8);
-		if (b == 1)
+		byte roll = (byte)UnityEngine.Random.Range(1, 8);
+		if (roll == 1)
 		{
-			int num = UnityEngine.Random.Range(30, 61);
-			RenderSettings.fogStartDistance = num;
-			num = UnityEngine.Random.Range(100, 701);
-			RenderSettings.fogEndDistance = num;
+			RenderSettings.fogStartDistance = UnityEngine.Random.Range(30, 61);
+			RenderSettings.fogEndDistance = UnityEngine.Random.Range(100, 701);
 			RenderSettings.fog = true;
 		}
 	}
 
 	public virtual byte countPlayer()
 	{
-		byte b = 0;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
-		for (int i = 0; i < array.Length; i++)
+		byte count = 0;
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		for (int i = 0; i < players.Length; i++)
 		{
 			// The count is kept in a byte and wraps past 255 players.
-			b = (byte)(b + 1);
+			count = (byte)(count + 1);
 		}
-		return b;
+		return count;
 	}
 
 	public virtual IEnumerator animeCheck()
@@ -734,12 +725,12 @@ public class ConChara2 : MonoBehaviour
 
 	public virtual void listDown()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		for (int i = 0; i < players.Length; i++)
 		{
-			GameObject gameObject = array[i];
+			GameObject playerObj = players[i];
 			// Only the locally controlled copy loses an opponent, whichever copy went down.
-			ConChara2 conChara = (ConChara2)gameObject.GetComponent(typeof(ConChara2));
+			ConChara2 conChara = (ConChara2)playerObj.GetComponent(typeof(ConChara2));
 			if (conChara.thisMine)
 			{
 				conChara.titanList = conChara.titanList - 1;
@@ -749,24 +740,24 @@ public class ConChara2 : MonoBehaviour
 
 	public virtual void changeTime()
 	{
-		byte b = 1;
+		byte roll = 1;
 		// Picks 0 to 7, so the night sky and dim ambient light come one time in eight. Fog is then
 		// rolled on its own.
-		b = (byte)UnityEngine.Random.Range(0, 8);
-		if (b == 0)
+		roll = (byte)UnityEngine.Random.Range(0, 8);
+		if (roll == 0)
 		{
 			UnityEngine.Object.Destroy(bgm);
 			UnityEngine.Object.Destroy(GameObject.Find("skydoom2"));
-			UnityEngine.Object.Instantiate((GameObject)Resources.Load("other/skydoom2", typeof(GameObject)));
+			UnityEngine.Object.Instantiate(Resources.Load("other/skydoom2", typeof(GameObject)));
 			Color ambientLight = RenderSettings.ambientLight;
 			ambientLight.r = 0.5f;
 			RenderSettings.ambientLight = ambientLight;
-			Color ambientLight2 = RenderSettings.ambientLight;
-			ambientLight2.g = 0.5f;
-			RenderSettings.ambientLight = ambientLight2;
-			Color ambientLight3 = RenderSettings.ambientLight;
-			ambientLight3.b = 0.5f;
-			RenderSettings.ambientLight = ambientLight3;
+			ambientLight = RenderSettings.ambientLight;
+			ambientLight.g = 0.5f;
+			RenderSettings.ambientLight = ambientLight;
+			ambientLight = RenderSettings.ambientLight;
+			ambientLight.b = 0.5f;
+			RenderSettings.ambientLight = ambientLight;
 		}
 		fogOut();
 	}
