@@ -23,17 +23,17 @@ public class ConPlayerAttack : UnityEngine.MonoBehaviour
         this.atlLv = 3;
         if (this.atlLv > 2)
         {
-            this.colChange((float)0.5, (float)0.4, (float)1.2);
+            this.colChange(0.5f, 0.4f, 1.2f);
         }
         else
         {
             if (this.atlLv > 1)
             {
-                this.colChange((float)0.4, (float)0.3, (float)1.1);
+                this.colChange(0.4f, 0.3f, 1.1f);
             }
             else
             {
-                this.colChange((float)0.3, (float)0.2, 1);
+                this.colChange(0.3f, 0.2f, 1);
             }
         }
         this.settingAudio();
@@ -54,13 +54,13 @@ public class ConPlayerAttack : UnityEngine.MonoBehaviour
             {
                 this.CTcash.speed = this.CTcash.speed - 1;
             }
-            if (!(this.CTcash.rotSpeed <= (float)0.02))
+            if (!(this.CTcash.rotSpeed <= 0.02f))
             {
-                this.CTcash.rotSpeed = this.CTcash.rotSpeed - (float)0.02;
+                this.CTcash.rotSpeed = this.CTcash.rotSpeed - 0.02f;
             }
-            if (!(this.CTcash.animeSpeed <= (float)0.3))
+            if (!(this.CTcash.animeSpeed <= 0.3f))
             {
-                this.CTcash.animeSpeed = this.CTcash.animeSpeed - (float)0.1;
+                this.CTcash.animeSpeed = this.CTcash.animeSpeed - 0.1f;
                 this.CTcash.conAnimeSpeed();
             }
         }
@@ -80,39 +80,34 @@ public class ConPlayerAttack : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void serachConTitan(UnityEngine.GameObject m_obj)
     {
-        UnityEngine.GameObject OO = null;
-        OO = m_obj;
-        while (((ConTitan)OO.GetComponent(typeof(ConTitan)) == null))
+        UnityEngine.GameObject titan = m_obj;
+        while (titan.GetComponent(typeof(ConTitan)) == null)
         {
-            OO = OO.transform.parent.gameObject;
-        };
-        this.CTcash = (ConTitan)OO.GetComponent(typeof(ConTitan));
+            titan = titan.transform.parent.gameObject;
+        }
+        this.CTcash = (ConTitan)titan.GetComponent(typeof(ConTitan));
     }
     public virtual void colChange(float m_x, float m_y, float m_z)
     {
-        float x = 0;
         UnityEngine.Vector3 size;
-        x = m_x;
         size = ((UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider))).size;
-        size.x = x;
+        size.x = m_x;
         ((UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider))).size = size;
-        x = m_y;
         size = ((UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider))).size;
-        size.y = x;
+        size.y = m_y;
         ((UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider))).size = size;
-        x = m_z;
         size = ((UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider))).size;
-        size.z = x;
+        size.z = m_z;
         ((UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider))).size = size;
     }
     public virtual void settingAudio()
     {
         // Adds a source only when missing, so an inspector-configured one is kept.
-        if (!((UnityEngine.AudioSource)this.GetComponent(typeof(UnityEngine.AudioSource))))
+        if (!this.GetComponent(typeof(UnityEngine.AudioSource)))
         {
             this.gameObject.AddComponent(typeof(UnityEngine.AudioSource));
         }
-        this.audio.maxDistance = (float)200;
+        this.audio.maxDistance = 200f;
         this.audio.playOnAwake = false;
         this.audio.clip = this.se_zangeki1.clip;
     }

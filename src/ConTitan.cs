@@ -101,50 +101,49 @@ public class ConTitan : UnityEngine.MonoBehaviour
             {
                 this.rigidbody.isKinematic = true;
                 yield return new UnityEngine.WaitForSeconds(1.5f);
-                if (this.gameObject.name != "50(Clone)") this.animation.CrossFade("maepaku", (float)1);
-                else this.animation.CrossFade("uepaku", (float)1);
-                yield return new UnityEngine.WaitForSeconds((float)3);
+                if (this.gameObject.name != "50(Clone)") this.animation.CrossFade("maepaku", 1f);
+                else this.animation.CrossFade("uepaku", 1f);
+                yield return new UnityEngine.WaitForSeconds(3f);
                 this.animation.CrossFade("wark2");
                 this.rigidbody.isKinematic = false;
             }
-            else if (!this.isAttack()) this.myTrans.Translate(new UnityEngine.Vector3((float)0, (float)0, this.speed * UnityEngine.Time.deltaTime));
+            else if (!this.isAttack()) this.myTrans.Translate(new UnityEngine.Vector3(0f, 0f, this.speed * UnityEngine.Time.deltaTime));
             // Clamped every step so chasing never leaves the play area.
             this.eriaFix();
-            yield return new UnityEngine.WaitForSeconds((float)0.01);
-        };
+            yield return new UnityEngine.WaitForSeconds(0.01f);
+        }
         // Flags are set before the fall so attack triggers and the hold logic stop reacting to a
         // dead enemy.
         this.deadFlg = true;
         this.CTHoCash.titanDeadFlg = true;
         // Removing constraints lets the body topple freely during the "down" animation.
-        this.myTrans.rigidbody.drag = (float)1;
+        this.myTrans.rigidbody.drag = 1f;
         this.myTrans.rigidbody.constraints = UnityEngine.RigidbodyConstraints.None;
         this.animation["down"].wrapMode = UnityEngine.WrapMode.Once;
-        this.animation.CrossFade("down", (float)1);
+        this.animation.CrossFade("down", 1f);
         this.checkZanki();
         this.titanListCon();
         // Points are added only after the fall has played for 2 s.
-        yield return new UnityEngine.WaitForSeconds((float)2);
+        yield return new UnityEngine.WaitForSeconds(2f);
         this.myTrans.rigidbody.isKinematic = false;
         this.CC2cash.point = this.CC2cash.point + this.addPoint();
-        UnityEngine.SkinnedMeshRenderer rootObj = null;
-        rootObj = (UnityEngine.SkinnedMeshRenderer)this.myTrans.GetComponentInChildren(typeof(UnityEngine.SkinnedMeshRenderer));
+        UnityEngine.SkinnedMeshRenderer bodyRenderer = (UnityEngine.SkinnedMeshRenderer)this.myTrans.GetComponentInChildren(typeof(UnityEngine.SkinnedMeshRenderer));
         // Switched to a transparent shader so lowering alpha makes the mesh fade.
-        rootObj.material.shader = UnityEngine.Shader.Find("Transparent/Diffuse");
+        bodyRenderer.material.shader = UnityEngine.Shader.Find("Transparent/Diffuse");
         // Alpha falls by 0.5 per second of frame time per 0.1 s step; from 1.0 the stop at 0.1
         // takes many steps because each step subtracts only one frame's share.
-        while ((rootObj.material.color.a > (float)0.1))
+        while (bodyRenderer.material.color.a > 0.1f)
         {
-            UnityEngine.Color c = rootObj.material.color;
-            c.a = rootObj.material.color.a - (float)0.5 * UnityEngine.Time.deltaTime;
-            rootObj.material.color = c;
-            yield return new UnityEngine.WaitForSeconds((float)0.1);
-        };
+            UnityEngine.Color c = bodyRenderer.material.color;
+            c.a = bodyRenderer.material.color.a - 0.5f * UnityEngine.Time.deltaTime;
+            bodyRenderer.material.color = c;
+            yield return new UnityEngine.WaitForSeconds(0.1f);
+        }
         UnityEngine.Object.Destroy(this.gameObject);
     }
     public virtual void Update()
     {
-        if (this.traceflg) this.myTrans.Translate(new UnityEngine.Vector3((float)0, (float)0, 25 * UnityEngine.Time.deltaTime));
+        if (this.traceflg) this.myTrans.Translate(new UnityEngine.Vector3(0f, 0f, 25 * UnityEngine.Time.deltaTime));
     }
     public virtual void init()
     {
@@ -160,14 +159,12 @@ public class ConTitan : UnityEngine.MonoBehaviour
         // Turns toward the player by rotSpeed of the remaining angle per step, then zeroes the x
         // and z quaternion parts to keep the body upright.
         this.myTrans.rotation = UnityEngine.Quaternion.Slerp(this.myTrans.rotation, UnityEngine.Quaternion.LookRotation(this.playerPos.position - this.myTrans.position), this.rotSpeed);
-        int a = 0;
-        UnityEngine.Quaternion b = this.myTrans.rotation;
-        b.z = a;
-        this.myTrans.rotation = b;
-        int c = 0;
-        UnityEngine.Quaternion d = this.myTrans.rotation;
-        d.x = c;
-        this.myTrans.rotation = d;
+        UnityEngine.Quaternion rot = this.myTrans.rotation;
+        rot.z = 0;
+        this.myTrans.rotation = rot;
+        rot = this.myTrans.rotation;
+        rot.x = 0;
+        this.myTrans.rotation = rot;
     }
     public virtual void OnTriggerStay(UnityEngine.Collider c)
     {
@@ -222,20 +219,20 @@ public class ConTitan : UnityEngine.MonoBehaviour
     }
     public virtual bool isAttack()
     {
-        int a;
+        bool attacking;
         if (this.animation.IsPlaying("asimoto")
         || this.animation.IsPlaying("maepaku")
         || this.animation.IsPlaying("humituke")
         || this.animation.IsPlaying("tyuudan")
         || this.animation.IsPlaying("joudan")
-        || this.animation.IsPlaying("headSliding")) a = 1;
+        || this.animation.IsPlaying("headSliding")) attacking = true;
         else
         {
             if (this.gameObject.name == "50(Clone)"
-            && (this.animation.IsPlaying("uepaku") || this.animation.IsPlaying("roring"))) a = 1;
-            else a = 0;
+            && (this.animation.IsPlaying("uepaku") || this.animation.IsPlaying("roring"))) attacking = true;
+            else attacking = false;
         }
-        return a != 0;
+        return attacking;
     }
     /// <summary>
     /// Clamped at zero so extra deaths cannot drive the count negative.
@@ -252,36 +249,32 @@ public class ConTitan : UnityEngine.MonoBehaviour
     {
         if (!(this.myTrans.position.z >= -95))
         {
-            int a = -95;
-            UnityEngine.Vector3 c = this.myTrans.position;
-            c.z = a;
-            this.myTrans.position = c;
+            UnityEngine.Vector3 pos = this.myTrans.position;
+            pos.z = -95;
+            this.myTrans.position = pos;
         }
         else
         {
             if (!(this.myTrans.position.z <= 295))
             {
-                int b = 295;
-                UnityEngine.Vector3 c = this.myTrans.position;
-                c.z = b;
-                this.myTrans.position = c;
+                UnityEngine.Vector3 pos = this.myTrans.position;
+                pos.z = 295;
+                this.myTrans.position = pos;
             }
         }
         if (!(this.myTrans.position.x >= -195))
         {
-            int a = -195;
-            UnityEngine.Vector3 c = this.myTrans.position;
-            c.x = a;
-            this.myTrans.position = c;
+            UnityEngine.Vector3 pos = this.myTrans.position;
+            pos.x = -195;
+            this.myTrans.position = pos;
         }
         else
         {
             if (!(this.myTrans.position.x <= 195))
             {
-                int a = 195;
-                UnityEngine.Vector3 c = this.myTrans.position;
-                c.x = a;
-                this.myTrans.position = c;
+                UnityEngine.Vector3 pos = this.myTrans.position;
+                pos.x = 195;
+                this.myTrans.position = pos;
             }
         }
     }
@@ -289,7 +282,7 @@ public class ConTitan : UnityEngine.MonoBehaviour
     {
         // Integer Range excludes the max, so m_sp 4 gives speed 1 to 3.
         this.speed = UnityEngine.Random.Range(1, m_sp);
-        this.rotSpeed = UnityEngine.Random.Range((float)0.01, m_rot);
+        this.rotSpeed = UnityEngine.Random.Range(0.01f, m_rot);
     }
     public virtual void stageLv()
     {
@@ -299,50 +292,50 @@ public class ConTitan : UnityEngine.MonoBehaviour
         if (lv >= 40)
         {
             this.speed = UnityEngine.Random.Range(20, 41);
-            this.rotSpeed = UnityEngine.Random.Range((float)0.6, (float)1);
+            this.rotSpeed = UnityEngine.Random.Range(0.6f, 1f);
         }
         else
         {
             if (lv >= 30)
             {
                 this.speed = UnityEngine.Random.Range(10, 31);
-                this.rotSpeed = UnityEngine.Random.Range((float)0.5, (float)1);
+                this.rotSpeed = UnityEngine.Random.Range(0.5f, 1f);
             }
             else
             {
                 if (lv >= 21)
                 {
-                    this.statusSetting(18, (float)0.5);
+                    this.statusSetting(18, 0.5f);
                 }
                 else
                 {
                     if (lv >= 16)
                     {
-                        this.statusSetting(15, (float)0.4);
+                        this.statusSetting(15, 0.4f);
                     }
                     else
                     {
                         if (lv >= 11)
                         {
-                            this.statusSetting(11, (float)0.3);
+                            this.statusSetting(11, 0.3f);
                         }
                         else
                         {
                             if (lv >= 5)
                             {
-                                this.statusSetting(8, (float)0.2);
+                                this.statusSetting(8, 0.2f);
                             }
                             else
                             {
                                 if (lv >= 3)
                                 {
-                                    this.statusSetting(6, (float)0.15);
+                                    this.statusSetting(6, 0.15f);
                                 }
                                 else
                                 {
                                     if (lv >= 1)
                                     {
-                                        this.statusSetting(4, (float)0.1);
+                                        this.statusSetting(4, 0.1f);
                                     }
                                 }
                             }
@@ -355,7 +348,7 @@ public class ConTitan : UnityEngine.MonoBehaviour
         if (this.gameObject.name == "45(Clone)")
         {
             this.speed = UnityEngine.Random.Range(20, 51);
-            this.rotSpeed = UnityEngine.Random.Range((float)0.7, (float)1);
+            this.rotSpeed = UnityEngine.Random.Range(0.7f, 1f);
         }
     }
     /// <summary>
@@ -435,7 +428,7 @@ public class ConTitan : UnityEngine.MonoBehaviour
         if (this.CC2cash.titanZanki >= 1)
         {
             this.CC2cash.titanZanki = (byte)(this.CC2cash.titanZanki - 1);
-            ((BurnScript)UnityEngine.GameObject.Find("BurnObj").GetComponent(typeof(BurnScript))).detealBurn((byte)1, "enemy/lv2/3");
+            ((BurnScript)UnityEngine.GameObject.Find("BurnObj").GetComponent(typeof(BurnScript))).detealBurn(1, "enemy/lv2/3");
         }
     }
 }
