@@ -32,24 +32,24 @@ public class BurnScript : MonoBehaviour
     /// </summary>
     public virtual byte conLoopCount()
     {
-        byte num = 1;
+        byte count = 1;
         if (this.nowStage == 1)
         {
-            num = 1;
+            count = 1;
         }
         else if (this.nowStage == 2)
         {
-            num = 2;
+            count = 2;
         }
         else if (this.nowStage >= 8)
         {
-            num = 4;
+            count = 4;
         }
         else if (this.nowStage >= 3)
         {
-            num = 3;
+            count = 3;
         }
-        return num;
+        return count;
     }
 
     public virtual void myInstantiate(string m_str)
@@ -142,7 +142,7 @@ public class BurnScript : MonoBehaviour
     /// </summary>
     public virtual void detealBurn(byte m_cnt, string m_name)
     {
-        byte num = 1;
+        byte roll = 1;
         // The first spawn of a wave always uses the stage's named prefab at its own saved
         // position. Later spawns roll a random kind from the stage band and appear at height 10.
         if (m_cnt == 0)
@@ -151,30 +151,30 @@ public class BurnScript : MonoBehaviour
         }
         else if (this.nowStage >= 36)
         {
-            // Random.Range with int bounds excludes the maximum, so num is 1 to 30. For example,
+            // Random.Range with int bounds excludes the maximum, so roll is 1 to 30. For example,
             // 26 to 30 picks enemy/30, a 5 in 30 chance.
-            num = (byte)UnityEngine.Random.Range(1, 31);
-            if (num >= 26)
+            roll = (byte)UnityEngine.Random.Range(1, 31);
+            if (roll >= 26)
             {
                 this.myInstantiate("enemy/30");
             }
-            else if (num >= 20)
+            else if (roll >= 20)
             {
                 this.myInstantiate("enemy/20");
             }
-            else if (num >= 13)
+            else if (roll >= 13)
             {
                 this.myInstantiate("enemy/13");
             }
-            else if (num >= 9)
+            else if (roll >= 9)
             {
                 this.myInstantiate("enemy/lv2/45");
             }
-            else if (num >= 6)
+            else if (roll >= 6)
             {
                 this.myInstantiate("enemy/lv2/3");
             }
-            else if (num >= 3)
+            else if (roll >= 3)
             {
                 this.myInstantiate("enemy/lv3/45");
             }
@@ -186,24 +186,24 @@ public class BurnScript : MonoBehaviour
         else if (this.nowStage >= 25)
         {
             // Gives 1 to 20, so the roll is always below 25.
-            num = (byte)UnityEngine.Random.Range(1, 21);
-            if (num >= 25)
+            roll = (byte)UnityEngine.Random.Range(1, 21);
+            if (roll >= 25)
             {
                 this.myInstantiate("enemy/20");
             }
-            else if (num >= 15)
+            else if (roll >= 15)
             {
                 this.myInstantiate("enemy/17");
             }
-            else if (num >= 11)
+            else if (roll >= 11)
             {
                 this.myInstantiate("enemy/13");
             }
-            else if (num >= 7)
+            else if (roll >= 7)
             {
                 this.myInstantiate("enemy/9");
             }
-            else if (num >= 3)
+            else if (roll >= 3)
             {
                 this.myInstantiate("enemy/lv2/3");
             }
@@ -215,20 +215,20 @@ public class BurnScript : MonoBehaviour
         else if (this.nowStage >= 18)
         {
             // Gives 1 to 20. Values 18 to 20 pick enemy/20, a 3 in 20 chance.
-            num = (byte)UnityEngine.Random.Range(1, 21);
-            if (num >= 18)
+            roll = (byte)UnityEngine.Random.Range(1, 21);
+            if (roll >= 18)
             {
                 this.myInstantiate("enemy/20");
             }
-            else if (num >= 13)
+            else if (roll >= 13)
             {
                 this.myInstantiate("enemy/17");
             }
-            else if (num >= 8)
+            else if (roll >= 8)
             {
                 this.myInstantiate("enemy/13");
             }
-            else if (num >= 4)
+            else if (roll >= 4)
             {
                 this.myInstantiate("enemy/9");
             }
@@ -240,20 +240,20 @@ public class BurnScript : MonoBehaviour
         else if (this.nowStage >= 12)
         {
             // Gives 1 to 20, and only a roll of 1 reaches the enemy/20 branch.
-            num = (byte)UnityEngine.Random.Range(1, 21);
-            if (num >= 17)
+            roll = (byte)UnityEngine.Random.Range(1, 21);
+            if (roll >= 17)
             {
                 this.myInstantiate("enemy/13");
             }
-            else if (num >= 13)
+            else if (roll >= 13)
             {
                 this.myInstantiate("enemy/12");
             }
-            else if (num >= 8)
+            else if (roll >= 8)
             {
                 this.myInstantiate("enemy/9");
             }
-            else if (num >= 2)
+            else if (roll >= 2)
             {
                 this.myInstantiate("enemy/lv2/3");
             }
@@ -265,20 +265,20 @@ public class BurnScript : MonoBehaviour
         else if (this.nowStage >= 8)
         {
             // Gives 1 to 10, so each two-value band is a 20 percent chance.
-            num = (byte)UnityEngine.Random.Range(1, 11);
-            if (num >= 9)
+            roll = (byte)UnityEngine.Random.Range(1, 11);
+            if (roll >= 9)
             {
                 this.myInstantiate("enemy/7");
             }
-            else if (num >= 7)
+            else if (roll >= 7)
             {
                 this.myInstantiate("enemy/lv2/3");
             }
-            else if (num >= 5)
+            else if (roll >= 5)
             {
                 this.myInstantiate("enemy/6");
             }
-            else if (num >= 3)
+            else if (roll >= 3)
             {
                 this.myInstantiate("enemy/5");
             }
@@ -291,16 +291,16 @@ public class BurnScript : MonoBehaviour
         {
             // Gives 1 to 10. Here 1 is checked first, so it goes to enemy/6, and 2 falls through
             // to enemy/3.
-            num = (byte)UnityEngine.Random.Range(1, 11);
-            if (num == 1)
+            roll = (byte)UnityEngine.Random.Range(1, 11);
+            if (roll == 1)
             {
                 this.myInstantiate("enemy/6");
             }
-            else if (num >= 8)
+            else if (roll >= 8)
             {
                 this.myInstantiate("enemy/5");
             }
-            else if (num >= 3)
+            else if (roll >= 3)
             {
                 this.myInstantiate("enemy/4");
             }

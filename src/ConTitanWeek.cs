@@ -50,8 +50,7 @@ if (!se_zangeki2.isPlaying)
 playSe(se_zangeki2.clip);
 playSe(se_tDown.clip);
 }
-						GameObject blood = null;
-						blood = Instantiate(Resources.Load("blood2", typeof(GameObject)), transform.position, Quaternion.identity)  as  GameObject;
+						GameObject blood = Instantiate(Resources.Load("blood2", typeof(GameObject)), transform.position, Quaternion.identity)  as  GameObject;
 						// Clears the prefab's rotation, then turns it 180° about y; the blood is
 						// parented to this object's parent so it moves with the body.
 						Quaternion rot = blood.transform.localRotation;

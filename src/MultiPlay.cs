@@ -366,7 +366,7 @@ public class TitanBodyAE: MonoBehaviour {
 		// Walks up the parents to the first object with ConTitan. If none has it, the parent
 		// becomes null and this throws.
 		while(thisTitan.GetComponent(typeof(ConTitan))==null){
-			thisTitan = ((GameObject)(thisTitan.transform.parent.gameObject));
+			thisTitan = thisTitan.transform.parent.gameObject;
 		}
 	}
 
@@ -448,7 +448,7 @@ public class TitanHeadAE: MonoBehaviour {
 		thisTitan = gameObject;
 		
 		while(thisTitan.GetComponent(typeof(ConTitan))==null){
-			thisTitan = ((GameObject)(thisTitan.transform.parent.gameObject));
+			thisTitan = thisTitan.transform.parent.gameObject;
 		}
 	}
 
@@ -531,7 +531,7 @@ public class TitanfootAE: MonoBehaviour {
 		thisTitan = gameObject;
 		
 		while(thisTitan.GetComponent(typeof(ConTitan))==null){
-			thisTitan = ((GameObject)(thisTitan.transform.parent.gameObject));
+			thisTitan = thisTitan.transform.parent.gameObject;
 		}
 	}
 

@@ -29,17 +29,15 @@ public class PlayerAsimoto : MonoBehaviour {
 			// Set to -1 while touching Bile; OnTriggerExit restores 0.7.
 			RKcash.playerPosCon = -1;
 			//プレイヤーのY座標を固定
-			var fy = playerPos.transform.position.y;
 			var pos  = playerPos.position;
-			pos.y = fy;
+			pos.y = playerPos.position.y;
 			playerPos.position = pos;
 		}
 		//入れる判定
 		else if(c.tag == "BileIn"){
 			
-			var fy = playerPos.transform.position.y +5;
 			var pos  = playerPos.position;
-			pos.y = fy;
+			pos.y = playerPos.position.y +5;
 			playerPos.position = pos;
 			
 		}
@@ -51,9 +49,8 @@ public class PlayerAsimoto : MonoBehaviour {
 		if(c.tag == "Bile"){
 			RKcash.playerPosCon = -1;
 			//プレイヤーのY座標を固定
-			var fy = playerPos.transform.position.y;
 			var pos  = playerPos.position;
-			pos.y = fy;
+			pos.y = playerPos.position.y;
 			playerPos.position = pos;
 		}
 		//入れる判定
@@ -61,9 +58,8 @@ public class PlayerAsimoto : MonoBehaviour {
 			
 			// Adds 5 units every physics step while inside BileIn, so the player keeps rising
 			// until leaving the trigger.
-			var fy = playerPos.transform.position.y +5;
 			var pos  = playerPos.position;
-			pos.y = fy;
+			pos.y = playerPos.position.y +5;
 			playerPos.position = pos;
 			
 		}

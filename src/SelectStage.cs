@@ -24,7 +24,7 @@ public class SelectStage : MonoBehaviour
 		// Stage hiding and the entry sound apply only outside the title scene.
 		if(Application.loadedLevelName  !=  "title" )
 			invisibleStage();
-		touchPos  =  new Vector3(0,0,0);
+		touchPos  =  Vector3.zero;
 		settingAudio();
 		if(Application.loadedLevelName  !=  "title" )
 		{
@@ -107,7 +107,7 @@ public class SelectStage : MonoBehaviour
 		int tagStage;
 		tagStage  =  PlayerPrefs.GetInt("clearStage",0  ) + 1;
 		stage  =  GameObject.FindGameObjectsWithTag ("Bile"  );
-        for (int j=0	,  _ = stage.Length;  j < _; j++ )
+        for (int j=0;  j < stage.Length; j++ )
         {
             // Stage objects are named by their stage number, and int.Parse throws on any other
             // name. With clearStage 3, tagStage is 4, so stages 5 and up are hidden.
@@ -119,7 +119,7 @@ public class SelectStage : MonoBehaviour
 			GameObject.Find ("GUI_lv2").active  =  false;	
 	}
 	public virtual void  settingAudio (){
-		if ((AudioSource)GetComponent(typeof(AudioSource))  ==  null ){
+		if (GetComponent(typeof(AudioSource))  ==  null ){
 			gameObject.AddComponent(typeof(AudioSource));
 		}
 		audio.maxDistance  =  200.0f;

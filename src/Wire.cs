@@ -19,21 +19,18 @@ public class Wire : MonoBehaviour {
 				// Copy the player's position first so x and z follow, then y is raised by one
 				// unit.
 				gameObject.transform.position = PlayerPos.transform.position;
-				float liftedY = PlayerPos.transform.position.y+1;
 				var position = gameObject.transform.position;
-				position.y = liftedY;
+				position.y = PlayerPos.transform.position.y+1;
 				gameObject.transform.position = position;
 				gameObject.transform.LookAt(target.transform);
-				int zeroX = 0;
 				Quaternion rotationX = gameObject.transform.rotation;
 				// Zeroing a quaternion's x and z without renormalizing leaves a non-unit value;
 				// Unity's rotation setter normalizes it, so the result keeps only yaw when pitch
 				// and roll are small.
-				rotationX.x = zeroX;
+				rotationX.x = 0;
 				gameObject.transform.rotation = rotationX;
-				int zeroZ = 0;
 				Quaternion rotationZ = gameObject.transform.rotation;
-				rotationZ.z = zeroZ;
+				rotationZ.z = 0;
 				gameObject.transform.rotation = rotationZ;
 				}
 			yield return new WaitForSeconds(0.01f);
