@@ -740,10 +740,9 @@ public class ConChara2 : MonoBehaviour
 
 	public virtual void changeTime()
 	{
-		byte roll = 1;
 		// Picks 0 to 7, so the night sky and dim ambient light come one time in eight. Fog is then
 		// rolled on its own.
-		roll = (byte)UnityEngine.Random.Range(0, 8);
+		byte roll = (byte)UnityEngine.Random.Range(0, 8);
 		if (roll == 0)
 		{
 			UnityEngine.Object.Destroy(bgm);

@@ -89,8 +89,7 @@ public class ConPlayerAttack : UnityEngine.MonoBehaviour
     }
     public virtual void colChange(float m_x, float m_y, float m_z)
     {
-        UnityEngine.Vector3 size;
-        size = ((UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider))).size;
+        UnityEngine.Vector3 size = ((UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider))).size;
         size.x = m_x;
         ((UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider))).size = size;
         size = ((UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider))).size;
